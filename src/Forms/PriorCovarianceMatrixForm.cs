@@ -19,7 +19,7 @@ namespace BRASATEC.Forms
         [Browsable(false)]
         public int NumParameters
         {
-            set { viewPriorCovarianceMatrix.Text = string.Format("Currently {0} paramters to estimate", value); }
+            set { lblParameterHelp.Text = string.Format("Currently {0} parameters to estimate", value); }
         }
 
         public bool ShowParameterHelp

@@ -192,7 +192,7 @@ namespace BRASATEC.Data.IO
         public static Encoding GetEncoding(string strFile)
         {
             // Files without a recognized byte order mark fall back to the system ANSI code page.
-            Encoding encoding = Encoding.Default;
+            Encoding encoding = Encoding.GetEncoding(System.Globalization.CultureInfo.CurrentCulture.TextInfo.ANSICodePage);
             try
             {
                 using (FileStream fs = new FileStream(strFile, FileMode.Open, FileAccess.Read))

@@ -1,0 +1,9 @@
+namespace BRASATEC.Data
+{
+    /// <summary>
+    /// One choice task of a conjoint design version.
+    /// </summary>
+    public class ConjointTask
+    {
+    }
+}
