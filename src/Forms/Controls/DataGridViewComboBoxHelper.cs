@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace BRASATEC.Forms.Controls
@@ -39,16 +40,62 @@ namespace BRASATEC.Forms.Controls
         }
 
         /// <summary>
-        /// Replaces the column's items with one helper per value.
+        /// Replaces the column's items (the designer puts strings there) with one helper per value,
+        /// and gives the column's cells, the grid's new row among them, a cell that shows a value
+        /// by its helper's text and parses that text back to the value.
         /// </summary>
         public static void CreateHelpers(ref DataGridViewComboBoxColumn column, IEnumerable<T> values)
         {
-            column.Items.Clear();
+            column.CellTemplate = new HelperCell();
+            if (column.DataGridView != null)
+            {
+                // Mono makes the view's BindingContext the first time a cell's Items are read, and
+                // moves the grid's current cell as it does; reading it now keeps that from
+                // cancelling the first edit of a cell.
+                BindingContext context = column.DataGridView.BindingContext;
+                foreach (DataGridViewRow row in column.DataGridView.Rows)
+                {
+                    if (!(row.Cells[column.Index] is HelperCell))
+                        row.Cells[column.Index] = new HelperCell();
+                }
+            }
             column.ValueType = typeof(T);
-            column.ValueMember = "Value";
-            column.DisplayMember = "Text";
+            column.Items.Clear();
             foreach (T value in values)
                 column.Items.Add(new DataGridViewComboBoxHelper<T>(value));
+        }
+
+        /// <summary>
+        /// A combo box cell whose Value is a T and whose text is the matching helper's.
+        /// </summary>
+        private class HelperCell : DataGridViewComboBoxCell
+        {
+            protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+            {
+                if (value is T)
+                    return EnumHelper.ToDescription((Enum)value);
+                return base.GetFormattedValue(value, rowIndex, ref cellStyle, valueTypeConverter, formattedValueTypeConverter, context);
+            }
+
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                foreach (object item in this.Items)
+                {
+                    DataGridViewComboBoxHelper<T> helper = item as DataGridViewComboBoxHelper<T>;
+                    if (helper != null && helper.Text == formattedValue as string)
+                        return helper.Value;
+                }
+                return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+            }
+
+            public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+            {
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+                // The list starts at the cell's own item.
+                ComboBox combo = this.DataGridView.EditingControl as ComboBox;
+                if (combo != null)
+                    combo.SelectedIndex = combo.FindStringExact(initialFormattedValue as string);
+            }
         }
     }
 }
