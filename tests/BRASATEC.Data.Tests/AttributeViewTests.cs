@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Windows.Forms;
 using BRASATEC.Data.ConjointAttributes;
 using BRASATEC.Forms.Controls;
@@ -8,7 +7,8 @@ namespace BRASATEC.Data.Tests
 {
     public class AttributeViewTests
     {
-        private static AttributeTable MakeTable()
+        [Fact]
+        public void GridEditsAndMenusReachTheTable()
         {
             AttributeTable table = new AttributeTable();
             table.AddAttribute("Brand", AttributeCodingMethod.PartWorth, AttributeRankOrder.None);
@@ -18,37 +18,47 @@ namespace BRASATEC.Data.Tests
             table.AddAttributeLevel(1, "Low", 1);
             table.AddAttributeLevel(1, "High", 2);
             table.AddInteraction(0, 1);
-            return table;
-        }
 
-        [Fact]
-        public void EditsReachTheTable()
-        {
-            AttributeTable table = MakeTable();
             AttributeView view = new AttributeView();
             view.AttributeInfo = table;
+            view.BuildAttributeTable += delegate { table.AddAttribute("Size", AttributeCodingMethod.PartWorth, AttributeRankOrder.None); };
             using (Form form = ViewTestHelper.Show(view))
             {
                 System.Windows.Forms.DataGridView gridAttributes = ViewTestHelper.Find<System.Windows.Forms.DataGridView>(view, "gridAttributes");
                 System.Windows.Forms.DataGridView gridLevels = ViewTestHelper.Find<System.Windows.Forms.DataGridView>(view, "gridLevels");
+                ListView lvInteractions = ViewTestHelper.Find<ListView>(view, "lvInteractions");
                 Assert.Equal("Brand", gridAttributes[0, 0].FormattedValue);
                 Assert.Equal("Part Worth", gridAttributes[1, 0].FormattedValue);
+                Assert.Equal("Brand [Part Worth, 2 levels]", lvInteractions.Items[0].Text);
+                Assert.Equal("2", lvInteractions.Items[0].SubItems[2].Text);
 
                 gridAttributes[0, 0].Value = "Make";
                 Assert.Equal("Make", table.GetAttributeLabel(0));
 
-                gridAttributes.CurrentCell = gridAttributes[0, 1];
+                gridAttributes.CurrentCell = gridAttributes[1, 1];
                 gridLevels.CurrentCell = gridLevels[1, 0];
                 gridLevels.BeginEdit(true);
                 gridLevels.EditingControl.Text = "1.5";
                 gridLevels.EndEdit();
                 Assert.Equal(1.5, table.GetAttributeLevelValue(1, 0));
 
-                gridAttributes[1, 1].Value = AttributeCodingMethod.PartWorth;
+                gridAttributes.BeginEdit(true);
+                ComboBox combo = (ComboBox)gridAttributes.EditingControl;
+                combo.SelectedIndex = combo.FindStringExact("Part Worth");
+                gridAttributes.EndEdit();
                 Assert.Equal(AttributeCodingMethod.PartWorth, table.GetAttributeCodingMethod(1));
-
-                ListView lvInteractions = ViewTestHelper.Find<ListView>(view, "lvInteractions");
                 Assert.Equal("4", lvInteractions.Items[0].SubItems[2].Text);
+
+                ToolStripDropDownButton dbtOtherTasks = (ToolStripDropDownButton)ViewTestHelper.Find<ToolStrip>(view, "toolStripAttTasks").Items["dbtOtherTasks"];
+                ToolStripMenuItem menuChangeAllCodings = (ToolStripMenuItem)dbtOtherTasks.DropDownItems["menuChangeAllCodings"];
+                menuChangeAllCodings.DropDownItems["menuChangeAllLinear"].PerformClick();
+                Assert.Equal(AttributeCodingMethod.Linear, table.GetAttributeCodingMethod(0));
+                Assert.Equal(AttributeCodingMethod.Linear, table.GetAttributeCodingMethod(1));
+                Assert.Equal("Linear", gridAttributes[1, 0].FormattedValue);
+
+                dbtOtherTasks.DropDownItems["menuBuildFromFile"].PerformClick();
+                Assert.Equal(3, gridAttributes.RowCount);
+                Assert.Equal("Size", gridAttributes[0, 2].Value);
             }
         }
     }
