@@ -49,6 +49,13 @@ namespace BRASATEC.Data.Tests
                 Assert.Equal(AttributeCodingMethod.PartWorth, table.GetAttributeCodingMethod(1));
                 Assert.Equal("4", lvInteractions.Items[0].SubItems[2].Text);
 
+                // Copy the attribute labels, then paste them as the current attribute's level labels.
+                ViewTestHelper.Find<ToolStrip>(view, "toolStripAttTasks").Items["btCopyAttLabels"].PerformClick();
+                ToolStripDropDownButton btPasteLev = (ToolStripDropDownButton)ViewTestHelper.Find<ToolStrip>(view, "toolStripLevels").Items["btPasteLev"];
+                btPasteLev.DropDownItems["menuPasteLevelLabels"].PerformClick();
+                Assert.Equal("Make", table.GetAttributeLevelLabel(1, 0));
+                Assert.Equal("Price", table.GetAttributeLevelLabel(1, 1));
+
                 ToolStripDropDownButton dbtOtherTasks = (ToolStripDropDownButton)ViewTestHelper.Find<ToolStrip>(view, "toolStripAttTasks").Items["dbtOtherTasks"];
                 ToolStripMenuItem menuChangeAllCodings = (ToolStripMenuItem)dbtOtherTasks.DropDownItems["menuChangeAllCodings"];
                 menuChangeAllCodings.DropDownItems["menuChangeAllLinear"].PerformClick();

@@ -343,8 +343,10 @@ namespace BRASATEC.Forms.Controls
             this.Controls.Add(this.txtFileName);
             this.Controls.Add(this.btBrowse);
             this.Controls.Add(this.btMenu);
+            // Under Mono a button shows its text only from 22 px high.
+            this.MinimumSize = new Size(0, 22);
             this.Name = "FileBrowser";
-            this.Size = new Size(400, 20);
+            this.Size = new Size(400, 22);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
