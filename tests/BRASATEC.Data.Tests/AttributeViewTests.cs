@@ -41,6 +41,14 @@ namespace BRASATEC.Data.Tests
                 gridLevels.EditingControl.Text = "1.5";
                 gridLevels.EndEdit();
                 Assert.Equal(1.5, table.GetAttributeLevelValue(1, 0));
+                // Text that is not a number goes to the grid's DataError and the value stays.
+                gridLevels.CurrentCell = gridLevels[1, 1];
+                gridLevels.BeginEdit(true);
+                gridLevels.EditingControl.Text = "abc";
+                gridLevels.EndEdit();
+                Assert.Equal(2, table.GetAttributeLevelValue(1, 1));
+                gridLevels.CancelEdit();
+                gridLevels.EndEdit();
 
                 gridAttributes.BeginEdit(true);
                 ComboBox combo = (ComboBox)gridAttributes.EditingControl;
@@ -66,6 +74,17 @@ namespace BRASATEC.Data.Tests
                 dbtOtherTasks.DropDownItems["menuBuildFromFile"].PerformClick();
                 Assert.Equal(3, gridAttributes.RowCount);
                 Assert.Equal("Size", gridAttributes[0, 2].Value);
+
+                SplitContainer splitContainerAttInt = ViewTestHelper.Find<SplitContainer>(view, "splitContainerAttInt");
+                ToolStripItem btShowHideInteractions = ViewTestHelper.Find<ToolStrip>(view, "toolStripIntTasks").Items["btShowHideInteractions"];
+                int iDistance = splitContainerAttInt.SplitterDistance;
+                btShowHideInteractions.PerformClick();
+                Assert.True(splitContainerAttInt.IsSplitterFixed);
+                Assert.True(splitContainerAttInt.SplitterDistance > iDistance);
+                btShowHideInteractions.PerformClick();
+                Assert.False(splitContainerAttInt.IsSplitterFixed);
+                // Mono's SplitContainer may round the distance by a pixel.
+                Assert.InRange(splitContainerAttInt.SplitterDistance, iDistance - 1, iDistance + 1);
             }
         }
     }

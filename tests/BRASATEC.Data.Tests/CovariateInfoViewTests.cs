@@ -34,6 +34,11 @@ namespace BRASATEC.Data.Tests
                 Assert.False(info.Include);
                 Assert.True(grid[3, 1].ReadOnly);
                 Assert.False(grid[3, 0].ReadOnly);
+
+                view.RefreshCovariates += delegate { alpha.SetCovariates(new CovariateVariableInfo[] { new CovariateVariableInfo() }); };
+                ViewTestHelper.Find<ToolStrip>(view, "toolStripCovariates").Items["toolStripLabelRefresh"].PerformClick();
+                Assert.Equal(1, grid.RowCount);
+                Assert.Equal("Covariate", grid[1, 0].Value);
             }
         }
     }
