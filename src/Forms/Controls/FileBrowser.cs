@@ -226,10 +226,10 @@ namespace BRASATEC.Forms.Controls
             string[] astrPieces = strFileFilter.Split('|');
             for (int i = 1; i < astrPieces.Length; i += 2)
             {
-                foreach (string strPattern in astrPieces[i].Split(';'))
+                foreach (string strPattern in astrPieces[i].Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     string strExtension = strPattern.Trim().TrimStart('*');
-                    if (strExtension == ".*" || string.Compare(strExtension, Path.GetExtension(strFile), true) == 0)
+                    if (strExtension == ".*" || strFile.EndsWith(strExtension, StringComparison.OrdinalIgnoreCase))
                         return true;
                 }
             }
