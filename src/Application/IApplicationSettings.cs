@@ -20,9 +20,4 @@ namespace BRASATEC.Application
     {
         IApplicationSettings ApplicationSettings { get; set; }
     }
-
-    /// <summary>
-    /// Handles a file name that the user has changed.
-    /// </summary>
-    public delegate void FileNameChangedHandler(string strFileName);
 }

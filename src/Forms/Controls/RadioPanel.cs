@@ -120,6 +120,9 @@ namespace BRASATEC.Forms.Controls
             set { btClose.Visible = value; }
         }
 
+        /// <summary>
+        /// Gets or sets the color at the left of the header's gradient.
+        /// </summary>
         public Color HeaderStartColor
         {
             get { return clrHeaderStart; }
@@ -130,6 +133,9 @@ namespace BRASATEC.Forms.Controls
             }
         }
 
+        /// <summary>
+        /// Gets or sets the color at the right of the header's gradient.
+        /// </summary>
         public Color HeaderEndColor
         {
             get { return clrHeaderEnd; }
@@ -182,7 +188,7 @@ namespace BRASATEC.Forms.Controls
         }
 
         /// <summary>
-        /// Enables the content while the panel is checked, and shows it while it is open.
+        /// Enables the content while the panel is checked.
         /// </summary>
         private void EnableContent()
         {
