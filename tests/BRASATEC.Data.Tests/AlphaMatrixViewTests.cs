@@ -46,7 +46,10 @@ namespace BRASATEC.Data.Tests
                 int iShrink = rdpCustom.Height - 20;
                 int iHeight = view.Height;
                 int iTop = rdpCovariates.Top;
-                view.PriorAlphaClosed = true;
+                Button btClose = ViewTestHelper.Find<Button>(rdpCustom, "btClose");
+                Assert.Equal(rdpCustom.Width, btClose.Right);
+                Assert.Equal(rdpCovariates.Width, ViewTestHelper.Find<Button>(rdpCovariates, "btClose").Right);
+                btClose.PerformClick();
                 Assert.Equal(iHeight - iShrink, view.Height);
                 Assert.Equal(iTop - iShrink, rdpCovariates.Top);
                 Assert.False(viewMeans.Visible);

@@ -1,6 +1,8 @@
+using System.Reflection;
 using System.Windows.Forms;
 using BRASATEC.Data;
 using BRASATEC.Forms;
+using BRASATEC.Forms.Controls;
 using Xunit;
 
 namespace BRASATEC.Data.Tests
@@ -21,6 +23,41 @@ namespace BRASATEC.Data.Tests
             grid.EndEdit();
         }
 
+        /// <summary>
+        /// Sends a typed key to the control that edits the current cell; true when it is refused.
+        /// </summary>
+        private static bool IsKeyRefused(System.Windows.Forms.DataGridView grid, char cKey)
+        {
+            KeyPressEventArgs e = new KeyPressEventArgs(cKey);
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid.EditingControl, new object[] { e });
+            return e.Handled;
+        }
+
+        [Fact]
+        public void NumericCellsRefuseKeysTheirColumnDoesNotAllow()
+        {
+            RespondentFilterView view = new RespondentFilterView();
+            view.RespondentFilterInfo = new RespondentFilterInfo();
+            using (Form form = ViewTestHelper.Show(view))
+            {
+                System.Windows.Forms.DataGridView grid = ViewTestHelper.Find<System.Windows.Forms.DataGridView>(view, "gridFilters");
+                grid.CurrentCell = grid[0, 0];
+                grid.BeginEdit(true);
+                Assert.False(IsKeyRefused(grid, '7'));
+                Assert.True(IsKeyRefused(grid, 'a'));
+                Assert.True(IsKeyRefused(grid, '.'));
+                Assert.True(IsKeyRefused(grid, '-'));
+                grid.EndEdit();
+
+                grid.CurrentCell = grid[2, 0];
+                grid.BeginEdit(true);
+                Assert.True(IsKeyRefused(grid, 'a'));
+                Assert.False(IsKeyRefused(grid, '.'));
+                Assert.False(IsKeyRefused(grid, '-'));
+                grid.EndEdit();
+            }
+        }
+
         [Fact]
         public void GridAddsAndChangesFilters()
         {
@@ -35,6 +72,8 @@ namespace BRASATEC.Data.Tests
                 Assert.Equal("1", grid[0, 0].FormattedValue);
                 Assert.Equal(">", grid[1, 0].FormattedValue);
                 Assert.Equal(2, grid.RowCount);
+                Assert.Equal("delete", grid[3, 0].FormattedValue);
+                Assert.Equal("delete", grid[3, 1].FormattedValue);
 
                 Type(grid, 1, 0, "<=");
                 int iVariable = 0;

@@ -57,9 +57,37 @@ namespace BRASATEC.Forms.Controls
     /// </summary>
     public class DataGridViewNumericTextBoxCell : DataGridViewTextBoxCell
     {
-        public override Type EditType
+        /// <summary>
+        /// Hooks the key filter to the editing control that the grid shows, as Mono ignores
+        /// EditType and gives each cell a plain text box.
+        /// </summary>
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            get { return typeof(DataGridViewNumericTextBoxEditingControl); }
+            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            Control ctlEditing = this.DataGridView.EditingControl;
+            ctlEditing.KeyPress -= EditingControl_KeyPress;
+            ctlEditing.KeyPress += EditingControl_KeyPress;
+        }
+
+        /// <summary>
+        /// Refuses the keys that the current cell's column does not allow. The editing control
+        /// may be shared with other columns' cells, so the column is read on each key.
+        /// </summary>
+        private static void EditingControl_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            System.Windows.Forms.DataGridView grid = ((IDataGridViewEditingControl)sender).EditingControlDataGridView;
+            DataGridViewNumericTextBoxColumn column = null;
+            if (grid != null && grid.CurrentCell != null)
+                column = grid.CurrentCell.OwningColumn as DataGridViewNumericTextBoxColumn;
+
+            if (column != null && !Char.IsControl(e.KeyChar) && !Char.IsDigit(e.KeyChar))
+            {
+                string strKey = e.KeyChar.ToString();
+                NumberFormatInfo format = column.Locale.NumberFormat;
+                if (!(column.AllowDecimal && strKey == format.NumberDecimalSeparator)
+                    && !(column.AllowNegative && strKey == format.NegativeSign))
+                    e.Handled = true;
+            }
         }
 
         /// <summary>
@@ -85,30 +113,6 @@ namespace BRASATEC.Forms.Controls
         {
             DataGridViewNumericTextBoxColumn column = this.OwningColumn as DataGridViewNumericTextBoxColumn;
             return (column != null) ? column.Locale : CultureInfo.CurrentCulture;
-        }
-    }
-
-    /// <summary>
-    /// The text box that edits a DataGridViewNumericTextBoxCell; it refuses the keys that the
-    /// column does not allow.
-    /// </summary>
-    public class DataGridViewNumericTextBoxEditingControl : DataGridViewTextBoxEditingControl
-    {
-        protected override void OnKeyPress(KeyPressEventArgs e)
-        {
-            DataGridViewNumericTextBoxColumn column = null;
-            if (this.EditingControlDataGridView != null && this.EditingControlDataGridView.CurrentCell != null)
-                column = this.EditingControlDataGridView.CurrentCell.OwningColumn as DataGridViewNumericTextBoxColumn;
-
-            if (column != null && !Char.IsControl(e.KeyChar) && !Char.IsDigit(e.KeyChar))
-            {
-                string strKey = e.KeyChar.ToString();
-                NumberFormatInfo format = column.Locale.NumberFormat;
-                if (!(column.AllowDecimal && strKey == format.NumberDecimalSeparator)
-                    && !(column.AllowNegative && strKey == format.NegativeSign))
-                    e.Handled = true;
-            }
-            base.OnKeyPress(e);
         }
     }
 }

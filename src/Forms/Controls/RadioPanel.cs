@@ -216,9 +216,13 @@ namespace BRASATEC.Forms.Controls
             }
         }
 
-        protected override void OnResize(EventArgs eventargs)
+        /// <summary>
+        /// Lays out the header after the base layout, which comes after any font scaling that
+        /// moved the close button.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs levent)
         {
-            base.OnResize(eventargs);
+            base.OnLayout(levent);
             LayoutHeader();
         }
 
