@@ -58,6 +58,7 @@ namespace BRASATEC.Data {
 			}
 			set {
 				lstRespFilters[iIdx] = value;
+				SetDirty();
 			}
 		}
 		/// <summary>
@@ -267,9 +268,8 @@ namespace BRASATEC.Data {
 		public IEnumerable<QueryErrorInfo> QueryErrors() {
 			List<QueryErrorInfo> errors = new List<QueryErrorInfo>();
 			if( Enabled ) {
-				// The count includes empty filters, but the loop walks Filters, which drops them.
-				// A set made only of empty filters gives neither the error nor the warning.
-				if( FilterCount > 0 ) {
+				// Filters drops the empty filters, so a set made only of those gives the warning.
+				if( Filters.Length > 0 ) {
 					foreach( RespondentFilter filter in Filters )
 						if( !filter.IsValid ) {
 							errors.Add( QueryErrorInfo.Create( "Error: One or more respondent filters contain empty values." ) );

@@ -70,5 +70,29 @@ namespace BRASATEC.Data.Tests
 
             Assert.Equal("Error: There are no defined attributes.", new AttributeTable().QueryErrors().First().Message);
         }
+
+        [Fact]
+        public void RemovingAnAttributeMovesInteractionsWithTheirAttributes()
+        {
+            AttributeTable table = MakeTable();
+            table.AddAttribute("Size", AttributeCodingMethod.UserSpecified, AttributeRankOrder.None);
+            table.AddInteraction(2, 1);
+            table.RemoveAttribute(0);
+
+            // Brand x Price goes with Brand; Price x Size is now (0, 1).
+            int iAtt1 = -1, iAtt2 = -1;
+            Assert.Equal(1, table.GetInteractionCount());
+            table.GetInteraction(0, ref iAtt1, ref iAtt2);
+            Assert.Equal(0, iAtt1);
+            Assert.Equal(1, iAtt2);
+            Assert.Equal(3, table.VariableCount);
+
+            // An interaction on an attribute that does not exist is warned about and not counted.
+            table.AddInteraction(1, 4);
+            QueryErrorInfo error = table.QueryErrors().Single();
+            Assert.Equal(QueryErrorInfo.ErrorTypes.Warning, error.ErrorType);
+            Assert.Contains("Ignoring interaction #2", error.Message);
+            Assert.Equal(3, table.VariableCount);
+        }
     }
 }

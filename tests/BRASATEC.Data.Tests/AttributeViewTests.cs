@@ -49,6 +49,9 @@ namespace BRASATEC.Data.Tests
                 Assert.Equal(2, table.GetAttributeLevelValue(1, 1));
                 gridLevels.CancelEdit();
                 gridLevels.EndEdit();
+                // A cleared value is no value: 0.
+                gridLevels[1, 1].Value = null;
+                Assert.Equal(0, table.GetAttributeLevelValue(1, 1));
 
                 gridAttributes.BeginEdit(true);
                 ComboBox combo = (ComboBox)gridAttributes.EditingControl;

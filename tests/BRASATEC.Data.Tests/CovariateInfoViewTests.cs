@@ -35,10 +35,13 @@ namespace BRASATEC.Data.Tests
                 Assert.True(grid[3, 1].ReadOnly);
                 Assert.False(grid[3, 0].ReadOnly);
 
-                view.RefreshCovariates += delegate { alpha.SetCovariates(new CovariateVariableInfo[] { new CovariateVariableInfo() }); };
+                view.RefreshCovariates += delegate { alpha.SetCovariates(new CovariateVariableInfo[] {
+                    new CovariateVariableInfo(), new CovariateVariableInfo(true, "Age", CovariateTypes.Categorical, 4) }); };
                 ViewTestHelper.Find<ToolStrip>(view, "toolStripCovariates").Items["toolStripLabelRefresh"].PerformClick();
-                Assert.Equal(1, grid.RowCount);
+                Assert.Equal(2, grid.RowCount);
                 Assert.Equal("Covariate", grid[1, 0].Value);
+                // The reloaded row is categorical now, so its count can be entered.
+                Assert.False(grid[3, 1].ReadOnly);
             }
         }
     }

@@ -57,6 +57,12 @@ namespace BRASATEC.Data.Tests
             string strSummary = DemographicFile.Analyze(strFile, CultureInfo.InvariantCulture, null);
             Assert.Contains("Number of cases: 2", strSummary);
             Assert.Contains("Number of variables per case: 2", strSummary);
+
+            // Numbers are read in the file's locale, header or not.
+            string strGerman = WriteFile("german.csv", "101;1.234,5\n102;2\n");
+            DemographicFile file = DemographicFile.Open(strGerman, new CultureInfo("de-DE"), null);
+            Assert.False(file.HasLabels);
+            Assert.Equal(new double[] { 1234.5 }, file["101"].Variables);
         }
 
         [Fact]

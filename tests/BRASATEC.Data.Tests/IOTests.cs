@@ -52,6 +52,8 @@ namespace BRASATEC.Data.Tests
             {
                 Assert.Equal(new string[] { "Resp", "\"Name, full\"", "Age" }, file.GetLabels());
                 Assert.Equal(new string[] { "Resp", "\"Name, full\"", "Age" }, file.ReadLine());
+                // Reading the labels again leaves the place of the next line as it was.
+                Assert.Equal(new string[] { "Resp", "\"Name, full\"", "Age" }, file.GetLabels());
                 string[][] aastrRest = file.ReadToEnd(null);
                 Assert.Equal(2, aastrRest.Length);
                 Assert.Equal(new string[] { "2", "Doe", "40" }, aastrRest[1]);
@@ -92,7 +94,7 @@ namespace BRASATEC.Data.Tests
         [Fact]
         public void TextFileReaderReadsTokensLinesAndQuotedStrings()
         {
-            string strFile = WriteFile("plain.txt", "12  3.5\r\nfirst line\n\"a quoted string\" tail\n", Encoding.GetEncoding(1252));
+            string strFile = WriteFile("plain.txt", "12  3.5\r\nfirst line\n\"a quoted string\" tail\u00ff\n", Encoding.GetEncoding(1252));
             using (TextFileReader reader = new TextFileReader(strFile))
             {
                 Assert.Equal(12, reader.ReadInt32());
@@ -101,7 +103,7 @@ namespace BRASATEC.Data.Tests
                 Assert.Equal("", reader.ReadLine());
                 Assert.Equal("first line", reader.ReadLine());
                 Assert.Equal("a quoted string", reader.ReadQuotedString());
-                Assert.Equal("tail", reader.ReadString());
+                Assert.Equal("tail\u00ff", reader.ReadString());
                 Assert.Null(reader.ReadLine());
             }
 

@@ -33,6 +33,59 @@ namespace BRASATEC.Data.Tests
             return e.Handled;
         }
 
+        /// <summary>
+        /// Clicks a row's delete link and presses the message box's button with the given text,
+        /// or closes the box when it has no such button.
+        /// </summary>
+        private static void ClickDelete(System.Windows.Forms.DataGridView grid, int iRow, string strButton)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form box in System.Windows.Forms.Application.OpenForms)
+                    if (box.Modal)
+                    {
+                        timer.Stop();
+                        foreach (Control button in box.Controls)
+                            if (button is Button && button.Text.Replace("&", "") == strButton)
+                            {
+                                ((Button)button).PerformClick();
+                                return;
+                            }
+                        box.Close();
+                        return;
+                    }
+            };
+            timer.Start();
+            typeof(System.Windows.Forms.DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(3, iRow) });
+            timer.Dispose();
+        }
+
+        [Fact]
+        public void DeleteLinksRemoveFiltersButNotTheNewRow()
+        {
+            RespondentFilterInfo filters = new RespondentFilterInfo();
+            filters.AddRespondentFilter(1, RespondentFilterComparator.GreaterThan, 30);
+            filters.AddRespondentFilter(2, RespondentFilterComparator.LessThan, 5);
+            filters.AddRespondentFilter(-1, RespondentFilterComparator.Equal, double.NaN);
+            RespondentFilterView view = new RespondentFilterView();
+            view.RespondentFilterInfo = filters;
+            using (Form form = ViewTestHelper.Show(view))
+            {
+                System.Windows.Forms.DataGridView grid = ViewTestHelper.Find<System.Windows.Forms.DataGridView>(view, "gridFilters");
+                ClickDelete(grid, 0, "Yes");
+                Assert.Equal(2, filters.GetRespondentFilterCount());
+                Assert.Equal("2", grid[0, 0].FormattedValue);
+                // The reloaded rows show the empty cells of the filter now in them.
+                Assert.Null(grid[0, 1].Value);
+                Assert.Null(grid[2, 1].Value);
+
+                ClickDelete(grid, 2, "OK");
+                Assert.Equal(2, filters.GetRespondentFilterCount());
+            }
+        }
+
         [Fact]
         public void NumericCellsRefuseKeysTheirColumnDoesNotAllow()
         {

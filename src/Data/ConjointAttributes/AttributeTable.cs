@@ -148,10 +148,13 @@ namespace BRASATEC.Data.ConjointAttributes
                 {
                     // Each interaction adds the product of its two attributes' counts. A 4-level
                     // part worth attribute crossed with a linear one adds 3 × 1 = 3. An
-                    // interaction with an Excluded attribute adds 0. An interaction index outside
-                    // the attribute list throws here.
+                    // interaction with an Excluded attribute adds 0, and one with an index outside
+                    // the attribute list is ignored, as QueryErrors warns.
                     iAtt1Count = 0;
                     iAtt2Count = 0;
+                    if (interaction.Attribute1 < 0 || interaction.Attribute1 >= AttributeCount
+                        || interaction.Attribute2 < 0 || interaction.Attribute2 >= AttributeCount)
+                        continue;
                     if (this[interaction.Attribute1].CodingMethod == AttributeCodingMethod.PartWorth)
                         iAtt1Count = this[interaction.Attribute1].LevelCount - 1; // k-1 method
                     else if (this[interaction.Attribute1].CodingMethod == AttributeCodingMethod.Linear || this[interaction.Attribute1].CodingMethod == AttributeCodingMethod.UserSpecified)
@@ -373,10 +376,21 @@ namespace BRASATEC.Data.ConjointAttributes
         {
             if (iAtt < 0 || iAtt >= AttributeCount)
                 throw new ArgumentException();
-            // Existing interactions keep their stored attribute indexes, so after a removal they
-            // can point to a different attribute or past the end. QueryErrors warns about ones
-            // that fall out of range.
+            // Interactions with the removed attribute go with it, and the later attributes'
+            // indexes in the others move down by one, which keeps the list in order.
             lstAttributes.RemoveAt(iAtt);
+            for (int i = lstInteractions.Count - 1; i >= 0; i--)
+            {
+                if (lstInteractions[i].Attribute1 == iAtt || lstInteractions[i].Attribute2 == iAtt)
+                    lstInteractions.RemoveAt(i);
+                else
+                {
+                    if (lstInteractions[i].Attribute1 > iAtt)
+                        lstInteractions[i].Attribute1--;
+                    if (lstInteractions[i].Attribute2 > iAtt)
+                        lstInteractions[i].Attribute2--;
+                }
+            }
             SetDirty();
             return bIsDirty;
         }

@@ -64,15 +64,16 @@ namespace BRASATEC.Data.HierarchicalBayes
         /// </summary>
         public override bool Equals(object obj)
         {
-            // The cast throws InvalidCastException for an object of another type, and a null
-            // argument reaches the overload below and throws on member access.
-            return this.Equals((CovariateVariableInfo)obj);
+            // An object of another type, or null, is not equal.
+            return this.Equals(obj as CovariateVariableInfo);
         }
         /// <summary>
         /// Overloaded method used to test for equality.
         /// </summary>
         public bool Equals(CovariateVariableInfo info)
         {
+            if (info == null)
+                return false;
             if (this.Include != info.Include)
                 return false;
             // A null Label on this instance throws here; CompareTo is culture-sensitive, unlike

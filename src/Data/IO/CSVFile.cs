@@ -72,6 +72,8 @@ namespace BRASATEC.Data.IO {
 			// lookahead.
 			regCSV = new Regex( string.Format( strExpressionFormatter, Locale.TextInfo.ListSeparator ) );
 			reader = new StreamReader( strFile );
+			// The encoding is detected on the first read.
+			reader.Peek();
 			Encoding = reader.CurrentEncoding;
 		}
 		/// <summary>
@@ -156,22 +158,21 @@ namespace BRASATEC.Data.IO {
 		/// <returns>A string array of the labels, if exist.</returns>
 		public string[] GetLabels() {
 			// Take the first line, and see if they're not numbers
-			long lPos = reader.BaseStream.Position;
-			// Labels always come from the first line of the file, whatever the current position.
-			SeekToBegin();
+			StreamReader readerCurrent = reader;
+			// Labels always come from the first line of the file, whatever the current position,
+			// so they are read through a second reader and the current one keeps the text it has
+			// buffered. Line is not restored, so it is one higher after this call.
+			reader = new StreamReader( FileName );
 			string[] saLine = ReadLine();
-			// Moving the stream requires the buffered text to be discarded as well, or the next
-			// read would return stale characters. Line is not restored, so it is one higher after
-			// this call.
-			reader.BaseStream.Seek( lPos, SeekOrigin.Begin );
-			reader.DiscardBufferedData();
+			reader.Close();
+			reader = readerCurrent;
 			if( saLine == null )
 				return null;
 			foreach( string strLabel in saLine ) {
 				double d = 0;
-				// The first non-blank field that does not parse as a number marks the line as a
-				// header. Parsing uses the current culture, not Locale.
-				if( strLabel.Trim().Length > 0 && !double.TryParse( strLabel, out d ) )
+				// The first non-blank field that does not parse as a number in Locale marks the
+				// line as a header.
+				if( strLabel.Trim().Length > 0 && !double.TryParse( strLabel, NumberStyles.Float | NumberStyles.AllowThousands, Locale, out d ) )
 					return saLine;
 			}
 			return null;

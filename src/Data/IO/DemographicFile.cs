@@ -62,8 +62,9 @@ namespace BRASATEC.Data.IO
                     string[] asLabels = file.GetLabels();
                     if (asLabels != null)
                     {
-                        // Column 0 holds the respondent identifier, so its header is not kept as a
-                        // variable label.
+                        // Column 0 holds the respondent identifier, so its header is the
+                        // respondent column's label, not a variable label.
+                        strResponentLabel = asLabels[0];
                         for (int i = 1; i < asLabels.Length; i++)
                             lstLabels.Add(asLabels[i]);
                     }
@@ -105,8 +106,7 @@ namespace BRASATEC.Data.IO
                                         + " but {2} were found.  Demographic files should be rectangular.",
                                         iRow, iCurrColCount, asTokensRow.Length));
 
-                                // A blank cell becomes NaN. Parsing uses the current thread
-                                // culture, not the locale passed in.
+                                // A blank cell becomes NaN. Parsing uses the locale passed in.
                                 double[] adVars = new double[asTokensRow.Length - 1];
                                 for (int iCol = 1; iCol < asTokensRow.Length; iCol++)
                                 {
@@ -114,7 +114,7 @@ namespace BRASATEC.Data.IO
                                     if (asTokensRow[iCol].Trim().Length == 0)
                                         adVars[iCol - 1] = double.NaN;
                                     else
-                                        adVars[iCol - 1] = double.Parse(asTokensRow[iCol]);
+                                        adVars[iCol - 1] = double.Parse(asTokensRow[iCol], locale);
                                 }
                                 // Dictionary.Add throws ArgumentException on a repeated
                                 // identifier, which the handler below reports as a duplicate
@@ -272,10 +272,10 @@ namespace BRASATEC.Data.IO
         /// <returns>CSV labels or default labels if row one contains numeric data.</returns>
         public static string[] GetVariableLabels(string strFile, CultureInfo locale)
         {
-            CSVFile file = CSVFile.Open(strFile, locale);
-            // Only the first row is read. The file is not closed if ReadLine throws.
-            string[] astrLabels = file.ReadLine();
-            file.Close();
+            string[] astrLabels;
+            // Only the first row is read.
+            using (CSVFile file = CSVFile.Open(strFile, locale))
+                astrLabels = file.ReadLine();
 
             bool bHasLabels = false;
 
@@ -285,8 +285,8 @@ namespace BRASATEC.Data.IO
                 {
                     double d = 0;
                     // Any non-empty, non-numeric cell in the first row, including the identifier
-                    // column, makes the row count as labels. TryParse uses the current culture.
-                    if (strLabel.Trim().Length > 0 && !double.TryParse(strLabel, out d))
+                    // column, makes the row count as labels. TryParse uses the file's locale.
+                    if (strLabel.Trim().Length > 0 && !double.TryParse(strLabel, NumberStyles.Float | NumberStyles.AllowThousands, locale, out d))
                     {
                         bHasLabels = true;
                         break;
@@ -336,9 +336,10 @@ namespace BRASATEC.Data.IO
                 int[] categories = new int[df.NumVariables];
                 // set all values in this array to zero
                 categories.Initialize();
+                // Columns past the first respondent's width have no entry and are skipped.
                 foreach (RespondentDemographicInfo respondent in df.dicRespondents.Values)
                 {
-                    for (int col = 0; col < respondent.NumVariables; col++)
+                    for (int col = 0; col < respondent.NumVariables && col < categories.Length; col++)
                     {
                         // Once a column is marked -1 it is never reconsidered.
                         if (categories[col] >= 0)

@@ -68,14 +68,13 @@ namespace BRASATEC.Data.IO
             string strToken = String.Empty;
             chr = this.ReadChar();
             // Collects characters until the closing quote; escaped quotes are not supported.
-            // Reaching the last byte counts as an unterminated string, even if it is the closing
-            // quote.
+            // Reaching the last byte without the closing quote is an unterminated string.
             while (this.Peek() != -1 && chr != '"')
             {
                 strToken += chr;
                 chr = this.ReadChar();
             }
-            if (this.Peek() == -1)
+            if (chr != '"')
                 throw new IOException("Unexpected end of file.");
 
             return strToken;
@@ -113,17 +112,20 @@ namespace BRASATEC.Data.IO
         }
         public bool PeekToken()
         {
+            long iOffset = this.fs.Position;
             try
             {
-                long iOffset = this.fs.Position;
                 this.ReadToken();
-                // Restores the position after a trial read; any failure, including end of file, is
-                // taken to mean no more tokens.
-                this.fs.Seek(iOffset, SeekOrigin.Begin);
             }
             catch (Exception)
             {
+                // Any failure, including end of file, is taken to mean no more tokens.
                 return false;
+            }
+            finally
+            {
+                // Restores the position after a trial read, whether it succeeded or not.
+                this.fs.Seek(iOffset, SeekOrigin.Begin);
             }
             return true;
         }
@@ -159,15 +161,16 @@ namespace BRASATEC.Data.IO
             // A fresh decoder per call, fed one byte at a time until it produces a character;
             // multi-byte characters are assembled within one call.
             Decoder decoder = this.encoding.GetDecoder();
-            byte[] abBytes = new byte[1] { (byte)this.fs.ReadByte() };
+            int iByte = this.fs.ReadByte();
+            byte[] abBytes = new byte[1] { (byte)iByte };
             char[] achChars = new char[1];
-            // ReadByte returns -1 at end of stream, which the byte cast turns into 255, so 255 is
-            // used as the end marker; a genuine 0xFF byte in the data is treated the same way.
-            while (abBytes[0] != 255 && decoder.GetChars(abBytes, 0, 1, achChars, 0) == 0)
+            // ReadByte returns -1 at end of stream; a 0xFF byte in the data is read as any other.
+            while (iByte != -1 && decoder.GetChars(abBytes, 0, 1, achChars, 0) == 0)
             {
-                abBytes[0] = (byte)this.fs.ReadByte();
+                iByte = this.fs.ReadByte();
+                abBytes[0] = (byte)iByte;
             }
-            if (abBytes[0] == 255)
+            if (iByte == -1)
                 throw new Exception("Read beyond end of stream.");
             return achChars[0];
         }

@@ -55,6 +55,12 @@ namespace BRASATEC.Forms.Controls
             set
             {
                 IAlphaMatrix = value;
+                // Handlers from an earlier assignment are detached, so LoadInfo writes nothing
+                // back and each edit is written once.
+                viewPriorAlphaMeans.MatrixValueChanged -= viewPriorAlphaMeans_MatrixChanged;
+                viewPriorAlphaMeans.MatrixDimensionsChanged -= viewPriorAlphaMeans_MatrixChanged;
+                viewPriorAlphaVariances.MatrixValueChanged -= viewPriorAlphaVariances_MatrixChanged;
+                viewPriorAlphaVariances.MatrixDimensionsChanged -= viewPriorAlphaVariances_MatrixChanged;
                 LoadInfo();
 
                 // These handlers are attached only after LoadInfo has filled the matrix views.

@@ -947,9 +947,12 @@ namespace BRASATEC.Forms.Controls
                         IAttInfo.SetAttributeLevelLabel(iAtt, iLev, str);
                         break;
                     case 1:
-                        // The cast requires the cell to hold a double. The paste handler always
-                        // writes doubles.
-                        IAttInfo.SetAttributeLevelValue(iAtt, iLev, (double)gridLevels[1, iLev].Value);
+                        // A cleared cell is stored as 0, the value of a level without one. Other
+                        // cells hold doubles, as the paste handler always writes doubles.
+                        double dValue = 0;
+                        if (gridLevels[1, iLev].Value != null && gridLevels[1, iLev].Value != DBNull.Value)
+                            dValue = (double)gridLevels[1, iLev].Value;
+                        IAttInfo.SetAttributeLevelValue(iAtt, iLev, dValue);
                         break;
                 }
             }
@@ -1092,6 +1095,7 @@ namespace BRASATEC.Forms.Controls
             {
                 LoadInteractionInformation();
             }
+            form.Dispose();
         }
 
         private void btEditInteraction_Click(object sender, EventArgs e)
@@ -1106,6 +1110,7 @@ namespace BRASATEC.Forms.Controls
                 {
                     LoadInteractionInformation();
                 }
+                form.Dispose();
             }
         }
 
@@ -1144,6 +1149,7 @@ namespace BRASATEC.Forms.Controls
                 {
                     LoadInteractionInformation();
                 }
+                form.Dispose();
             }
         }
 

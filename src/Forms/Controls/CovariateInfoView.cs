@@ -217,7 +217,7 @@ namespace BRASATEC.Forms.Controls
 							gridCovariates[2, i].Value = covInfo[i].Type;
 							gridCovariates[3, i].Value = covInfo[i].NumCategories;
 							// Continuous covariates have no categories, so the count cell is
-							// greyed and locked.
+							// greyed and locked; a reused row's cell is unlocked for the others.
 							if (covInfo[i].Type == CovariateTypes.Continuous)
 							{
 								gridCovariates[3, i].Style.BackColor = System.Drawing.SystemColors.Control;
@@ -225,6 +225,14 @@ namespace BRASATEC.Forms.Controls
 								gridCovariates[3, i].Style.SelectionBackColor = System.Drawing.SystemColors.ControlDark;
 								gridCovariates[3, i].Style.SelectionForeColor = System.Drawing.SystemColors.ControlDarkDark;
 								gridCovariates[3, i].ReadOnly = true;
+							}
+							else
+							{
+								gridCovariates[3, i].Style.BackColor = gridCovariates[1, i].Style.BackColor;
+								gridCovariates[3, i].Style.ForeColor = gridCovariates[1, i].Style.ForeColor;
+								gridCovariates[3, i].Style.SelectionBackColor = gridCovariates[1, i].Style.SelectionBackColor;
+								gridCovariates[3, i].Style.SelectionForeColor = gridCovariates[1, i].Style.SelectionForeColor;
+								gridCovariates[3, i].ReadOnly = false;
 							}
 						}
 						bLoading = false;

@@ -64,12 +64,16 @@ namespace BRASATEC.Forms.Controls
                     IRespFilters.GetRespondentFilter(i, ref iIndex, ref comp, ref dblVal);
 
                     // -1 and NaN are the markers CellValueChanged stores for an empty cell, so
-                    // such cells stay blank instead of showing the marker.
+                    // such cells are blanked instead of showing the marker or a reused row's value.
                     if (iIndex != -1)
                         gridFilters[0, i].Value = iIndex;
+                    else
+                        gridFilters[0, i].Value = null;
                     gridFilters[1, i].Value = comp;
                     if (!double.IsNaN(dblVal))
                         gridFilters[2, i].Value = dblVal;
+                    else
+                        gridFilters[2, i].Value = null;
                 }
             }
             bLoading = false;
@@ -124,8 +128,8 @@ namespace BRASATEC.Forms.Controls
             // RowIndex -1 is the header.
             if (e.ColumnIndex == 3 && e.RowIndex >= 0)
             {
-                // With nothing stored, the clicked row can only be the placeholder.
-                if (IRespFilters.GetRespondentFilterCount() == 0)
+                // A row past the stored filters can only be the placeholder.
+                if (e.RowIndex >= IRespFilters.GetRespondentFilterCount())
                 {
                     MessageBox.Show("The new filter row cannot be removed.", "Remove Respondent Filter",
                                         MessageBoxButtons.OK, MessageBoxIcon.Information);
