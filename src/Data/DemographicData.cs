@@ -87,7 +87,7 @@ namespace BRASATEC.Data
         {
             // Replaces any previously loaded file; GetRespondent answers only from the last
             // successful read.
-            this.filDemogrpahics = DemographicFile.Open(this.DemographicsFile, this.ApplicationSettings.CurrentCulture, progress);
+            this.filDemographics = DemographicFile.Open(this.DemographicsFile, this.ApplicationSettings.CurrentCulture, progress);
         }
 
         /// <summary>
@@ -100,13 +100,13 @@ namespace BRASATEC.Data
         {
             // The file has not been read yet, so every lookup fails until ReadDemographicFile has
             // been called.
-            if (this.filDemogrpahics == null)
+            if (this.filDemographics == null)
             {
                 adDemographics = null;
                 return false;
             }
 
-            DemographicFile.RespondentDemographicInfo respDemoInfo = this.filDemogrpahics[strRespID];
+            DemographicFile.RespondentDemographicInfo respDemoInfo = this.filDemographics[strRespID];
             if (respDemoInfo == null)
             {
                 adDemographics = null;
@@ -123,7 +123,7 @@ namespace BRASATEC.Data
 
         #endregion // IDemographicData Methods
 
-        private DemographicFile filDemogrpahics;
+        private DemographicFile filDemographics;
 
         #region ISupportDirtyEvents Members
 

@@ -41,7 +41,7 @@ namespace BRASATEC.Data.IO
         #region Members
 
         private string strFileName = string.Empty;
-        private string strResponentLabel = "Respondent";
+        private string strRespondentLabel = "Respondent";
         private List<string> lstLabels = new List<string>();
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace BRASATEC.Data.IO
                     {
                         // Column 0 holds the respondent identifier, so its header is the
                         // respondent column's label, not a variable label.
-                        strResponentLabel = asLabels[0];
+                        strRespondentLabel = asLabels[0];
                         for (int i = 1; i < asLabels.Length; i++)
                             lstLabels.Add(asLabels[i]);
                     }
@@ -209,7 +209,7 @@ namespace BRASATEC.Data.IO
         /// <summary>
         /// Returns the column label for the respondent column.  
         /// </summary>
-        public string RespondentColumnLabel { get { return strResponentLabel; } }
+        public string RespondentColumnLabel { get { return strRespondentLabel; } }
 
         /// <summary>Gets a given respondent's demographic values. The returned object should
         /// be treated as read only!
