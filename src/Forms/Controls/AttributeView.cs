@@ -690,15 +690,15 @@ namespace BRASATEC.Forms.Controls
             bLoading = true;
 
             gridLevels.Rows.Clear();
-            AttributeCodingMethod iCoding = IAttInfo.GetAttributeCodingMethod(iAtt);
+            AttributeCodingMethod enumCoding = IAttInfo.GetAttributeCodingMethod(iAtt);
             // For UserSpecified the rows are cleared and nothing else changes, so the value column
             // and grid visibility stay as the previously shown attribute left them.
-            if (iCoding != AttributeCodingMethod.UserSpecified)
+            if (enumCoding != AttributeCodingMethod.UserSpecified)
             {
                 // The value column is shown only for Linear, and the grid is hidden for Excluded.
                 // Level rows are still loaded in both cases.
-                gridLevels.Columns[1].Visible = (iCoding == AttributeCodingMethod.Linear);
-                gridLevels.Visible = (iCoding != AttributeCodingMethod.Excluded);
+                gridLevels.Columns[1].Visible = (enumCoding == AttributeCodingMethod.Linear);
+                gridLevels.Visible = (enumCoding != AttributeCodingMethod.Excluded);
                 int iLevels = IAttInfo.GetAttributeLevelCount(iAtt);
                 gridLevels.RowCount = iLevels;
                 for (int i = 0; i < iLevels; i++)
@@ -709,9 +709,9 @@ namespace BRASATEC.Forms.Controls
             }
             // Copy and paste are off for UserSpecified, where the grid has no rows. Pasting values
             // needs the value column, so it is allowed for Linear only.
-            btCopyLevLabels.Enabled = (iCoding != AttributeCodingMethod.UserSpecified);
-            btPasteLev.Enabled = (iCoding != AttributeCodingMethod.UserSpecified);
-            menuPasteLevelValues.Enabled = (iCoding == AttributeCodingMethod.Linear);
+            btCopyLevLabels.Enabled = (enumCoding != AttributeCodingMethod.UserSpecified);
+            btPasteLev.Enabled = (enumCoding != AttributeCodingMethod.UserSpecified);
+            menuPasteLevelValues.Enabled = (enumCoding == AttributeCodingMethod.Linear);
 
             bLoading = false;
 
