@@ -759,12 +759,12 @@ namespace BRASATEC.Data.ConjointAttributes
 
         #region ISupportDirtyEvents Members
 
-        private BRASATEC.Application.DirtyEventHandler DirtyChangedHandler;
+        private DirtyEventHandler DirtyChangedHandler;
 
         /// <summary>
         /// Raised when the attributes or interactions have changed.
         /// </summary>
-        public event BRASATEC.Application.DirtyEventHandler DirtyChanged
+        public event DirtyEventHandler DirtyChanged
         {
             // Synchronized accessors lock on this instance while subscribing or unsubscribing.
             [MethodImpl(MethodImplOptions.Synchronized)]

@@ -21,7 +21,7 @@ namespace BRASATEC.Data.HierarchicalBayes
         }
         public CovariateVariableInfo(bool bInclude,
                                       string strLabel,
-                                      Data.HierarchicalBayes.CovariateTypes enumType,
+                                      CovariateTypes enumType,
                                       int iNumCategories)
         {
             this.Include = bInclude;
@@ -40,7 +40,7 @@ namespace BRASATEC.Data.HierarchicalBayes
             get;
             set;
         }
-        public Data.HierarchicalBayes.CovariateTypes Type
+        public CovariateTypes Type
         {
             get;
             set;

@@ -8,7 +8,7 @@ namespace BRASATEC.Data.HierarchicalBayes
     /// Size changes and matrix replacements raise DirtyChanged; the indexer, Matrix setter and
     /// Enabled do not.
     /// </summary>
-    public class PriorCovarianceMatrix : IPriorCovarianceMatrixInfo, BRASATEC.Application.ISupportDirtyEvents
+    public class PriorCovarianceMatrix : IPriorCovarianceMatrixInfo, ISupportDirtyEvents
     {
         private double[,] aadMatrix;        
         

@@ -334,8 +334,6 @@ namespace BRASATEC.Data.IO
                 // 3, while a 0, 2.5 or NaN gives -1 for good. A new int array already starts at
                 // zero.
                 int[] categories = new int[df.NumVariables];
-                // set all values in this array to zero
-                categories.Initialize();
                 // Columns past the first respondent's width have no entry and are skipped.
                 foreach (RespondentDemographicInfo respondent in df.dicRespondents.Values)
                 {

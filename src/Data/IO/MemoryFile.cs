@@ -76,7 +76,7 @@ namespace BRASATEC.Data.IO
 
 			if (uiPosition > uiSize)
 			{
-				uiSize = (uint) uiPosition;
+				uiSize = uiPosition;
 			}
 
 			return uiBytesWritten;

@@ -733,7 +733,7 @@ namespace BRASATEC.Forms.Controls
                     new string[] {
                             IAttInfo.GetAttributeInfoString(iAtt),
                             IAttInfo.GetAttributeInfoString(iInteractionAtt),
-                            (IAttInfo.GetInteractionTermCount(iInt)).ToString()
+                            IAttInfo.GetInteractionTermCount(iInt).ToString()
                             }
                     ));
             }

@@ -25,7 +25,7 @@ namespace BRASATEC.Forms.Controls
             }
         }
 
-        public PriorCovarianceMatrixView() : base()
+        public PriorCovarianceMatrixView()
         {
             InitializeComponent();
 
