@@ -29,7 +29,7 @@ namespace BRASATEC.Data.ConjointAttributes
         }
 
         /// <summary>
-        /// Gets and sets the coding methiod for the attribute
+        /// Gets and sets the coding method for the attribute
         /// </summary>
         public AttributeCodingMethod CodingMethod
         {
@@ -117,7 +117,7 @@ namespace BRASATEC.Data.ConjointAttributes
         /// Instantiates an attribute
         /// </summary>
         /// <param name="strLabel">The label of the attribute</param>
-        /// <param name="enumCoding">The coding method off the attribute</param>
+        /// <param name="enumCoding">The coding method of the attribute</param>
         /// <param name="enumOrder">The rank order of the attribute</param>
         public Attribute(string strLabel, AttributeCodingMethod enumCoding, AttributeRankOrder enumOrder)
         {
@@ -130,7 +130,7 @@ namespace BRASATEC.Data.ConjointAttributes
         /// Instantiates an attribute
         /// </summary>
         /// <param name="strLabel">The label of the attribute</param>
-        /// <param name="enumCoding">The coding method off the attribute</param>
+        /// <param name="enumCoding">The coding method of the attribute</param>
         /// <param name="enumOrder">The rank order of the attribute</param>
         /// <param name="lstLevels">The list of levels</param>
         public Attribute(string strLabel, AttributeCodingMethod enumCoding, AttributeRankOrder enumOrder, List<AttributeLevel> lstLevels)

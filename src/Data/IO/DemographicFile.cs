@@ -264,8 +264,8 @@ namespace BRASATEC.Data.IO
             }
         }
 
-        /// <summary>Read headers in CSF file and the first row of data. If they labels are numeric,
-        /// default labels (Variable1, Variable2...) are generated. Otherwise the labels from the CSF file
+        /// <summary>Read headers in CSV file and the first row of data. If the labels are numeric,
+        /// default labels (Variable1, Variable2...) are generated. Otherwise the labels from the CSV file
         /// are returned.
         /// </summary>
         /// <param name="strFile">CSV file.</param>

@@ -37,7 +37,7 @@ namespace BRASATEC.Data.IO
 
 		#endregion
 
-		#region 
+		#region Write methods
 		public uint Write(byte[] abytBuf)
 		{
 			uint uiBytesWritten;
