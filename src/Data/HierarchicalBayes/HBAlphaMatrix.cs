@@ -131,14 +131,14 @@ namespace BRASATEC.Data.HierarchicalBayes
             {
                 if (this.aadPriorVariances == null) return new double[0][];
                 int iRows = this.aadPriorVariances.GetLength(0);
-                double[][] aaadVariances = new double[iRows][];
+                double[][] aadVariances = new double[iRows][];
                 for (int iRow = 0; iRow < iRows; iRow++)
                 {
-                    aaadVariances[iRow] = new double[iRows];
+                    aadVariances[iRow] = new double[iRows];
                     for (int iCol = 0; iCol < iRows; iCol++)
-                        aaadVariances[iRow][iCol] = this.aadPriorVariances[iRow, iCol];
+                        aadVariances[iRow][iCol] = this.aadPriorVariances[iRow, iCol];
                 }
-                return aaadVariances;
+                return aadVariances;
             }
             set
             {
@@ -430,24 +430,24 @@ namespace BRASATEC.Data.HierarchicalBayes
             if (this.Type == AlphaMatrixTypes.CustomPrior)
             {
                 bool bIsSymmetric = true, bDiagonalIsPositive = true;
-                double[][] aaadPriorVariances = this.PriorVariances;
+                double[][] aadVariances = this.PriorVariances;
                 // GetLength(0) on a jagged array is its row count; each error is reported at most
                 // once thanks to the two flags.
-                int iRows = aaadPriorVariances.GetLength(0);
+                int iRows = aadVariances.GetLength(0);
                 for (int iRow = 0; iRow < iRows; iRow++)
                 {
                     for (int iCol = 0; iCol < iRows; iCol++)
                     {
-                        if (iRow == iCol && bDiagonalIsPositive != false && aaadPriorVariances[iRow][iCol] <= 0)
+                        if (iRow == iCol && bDiagonalIsPositive && aadVariances[iRow][iCol] <= 0)
                         {
                             bDiagonalIsPositive = false;
                             lstErrors.Add(QueryErrorInfo.Create("Error: The prior alpha variances matrix contains a value less than or equal to zero in the diagonal."));
                         }
-                        else if (iRow != iCol && bIsSymmetric != false)
+                        else if (iRow != iCol && bIsSymmetric)
                         {
                             // Exact floating-point equality is required for symmetry, so values
                             // differing by rounding are flagged.
-                            if (aaadPriorVariances[iRow][iCol] != aaadPriorVariances[iCol][iRow])
+                            if (aadVariances[iRow][iCol] != aadVariances[iCol][iRow])
                             {
                                 bIsSymmetric = false;
                                 lstErrors.Add(QueryErrorInfo.Create("Error: The prior alpha variances matrix must be symmetric."));
