@@ -83,7 +83,7 @@ namespace BRASATEC.Data.IO
         {
             // Returns null once only whitespace or nothing remains, so a trailing blank line is
             // not returned.
-            if (PeekToken() == false)
+            if (!PeekToken())
                 return null;
 
             char chr = this.ReadChar();
